@@ -169,6 +169,9 @@ namespace Teldero.Controls
 		{
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
+
+			m_ImageAttributes = new ImageAttributes();
+			this.TransparencyColor = Color.FromArgb(255, 0, 255);
 		}
 
 
