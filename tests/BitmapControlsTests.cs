@@ -152,7 +152,6 @@ namespace Teldero.Controls.Tests
 				AssertColor(Color.Cyan, PixelAt(control, KeyX));
 
 				Panel panel = new Panel();
-				panel.BackColor = FormColor;
 				form.Controls.Add(panel);
 				panel.Controls.Add(control);
 				AssertColor(Untouched, PixelAt(control, KeyX));
