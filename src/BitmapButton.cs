@@ -70,6 +70,7 @@ namespace Teldero.Controls
 
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
+			base.OnMouseDown(e);
 			ButtonState = ButtonState.Pushed;
 		}
 
@@ -80,10 +81,19 @@ namespace Teldero.Controls
 				ButtonState = ButtonState.Pushed;
 		}
 
+		protected override void OnKeyUp(KeyEventArgs e)
+		{
+			// Releasing Return goes back to Normal, as releasing the mouse does.
+			base.OnKeyUp(e);
+			if (e.KeyCode == System.Windows.Forms.Keys.Return)
+				ButtonState = ButtonState.Normal;
+		}
+
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			// Releasing the mouse goes back to Normal, not Focused, even if the control still has
 			// focus.
+			base.OnMouseUp(e);
 			ButtonState = ButtonState.Normal;
 		}
 
@@ -105,11 +115,13 @@ namespace Teldero.Controls
 
 		protected override void OnGotFocus(EventArgs e)
 		{
+			base.OnGotFocus(e);
 			ButtonState = ButtonState.Focused;
 		}
 
 		protected override void OnLostFocus(EventArgs e)
 		{
+			base.OnLostFocus(e);
 			ButtonState = ButtonState.Normal;
 		}
 
@@ -224,10 +236,10 @@ namespace Teldero.Controls
 				// Assigning null keeps the previous size and drawing rectangle.
 				if (m_ButtonNormalImage == null) return;
 
-				this.Width = m_ButtonNormalImage.Width;
-				this.Height = m_ButtonNormalImage.Height;
+				this.Width = m_ButtonNormalImage.Width * MultiplierDPI();
+				this.Height = m_ButtonNormalImage.Height * MultiplierDPI();
 				// Example: a 40 by 20 image on a screen wider than 320 pixels is drawn into an 80
-				// by 40 rectangle, while the control itself is sized 40 by 20.
+				// by 40 rectangle, and the control itself is sized 80 by 40.
 				m_DestinationRectangle = new Rectangle
 					(	0, 0,
 						m_ButtonNormalImage.Width * MultiplierDPI(), 

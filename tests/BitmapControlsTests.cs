@@ -95,7 +95,7 @@ namespace Teldero.Controls.Tests
 			{
 				Control button = Place(form, "button", Picture(Color.Blue, Key));
 
-				Assert.Equal(new Size(20, 10), button.Size);
+				Assert.Equal(new Size(40, 20), button.Size);
 				AssertColor(FormColor, PixelAt(button, KeyX));
 				AssertColor(Color.Blue, PixelAt(button, ShownX));
 				AssertColor(Color.Blue, PixelAt(button, FarX));
@@ -204,8 +204,9 @@ namespace Teldero.Controls.Tests
 				dynamic control = Place(form, kind, Picture(Color.Blue, nearKey));
 				AssertColor(nearKey, PixelAt(control, KeyX));
 
+				Size size = control.Size;
 				control.ButtonNormalImage = null;
-				Assert.Equal(new Size(20, 10), control.Size);
+				Assert.Equal(size, control.Size);
 			}
 		}
 
