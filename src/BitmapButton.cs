@@ -236,8 +236,6 @@ namespace Teldero.Controls
 				// Assigning null keeps the previous size and drawing rectangle.
 				if (m_ButtonNormalImage == null) return;
 
-				this.Width = m_ButtonNormalImage.Width * MultiplierDPI();
-				this.Height = m_ButtonNormalImage.Height * MultiplierDPI();
 				// Example: a 40 by 20 image on a screen wider than 320 pixels is drawn into an 80
 				// by 40 rectangle, and the control itself is sized 80 by 40.
 				m_DestinationRectangle = new Rectangle
@@ -245,6 +243,8 @@ namespace Teldero.Controls
 						m_ButtonNormalImage.Width * MultiplierDPI(), 
 						m_ButtonNormalImage.Height * MultiplierDPI()
 						);
+				this.Width = m_DestinationRectangle.Width;
+				this.Height = m_DestinationRectangle.Height;
 			}
 		}
 
