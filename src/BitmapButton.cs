@@ -155,7 +155,6 @@ namespace Teldero.Controls
 		private int MultiplierDPI()
 		{
 			int screenWidth		= System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width;
-			int screenHeight	= System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height;
 		
 			if (screenWidth > 320)
 			{
