@@ -85,7 +85,7 @@ namespace Teldero.Controls.Tests
 
 		#endregion helpers
 
-		#region jobs
+		#region drawing and states
 
 		[Fact]
 		public void ButtonShowsItsNormalPictureScaledWithTheKeyColourSeeThrough()
@@ -188,9 +188,9 @@ namespace Teldero.Controls.Tests
 			}
 		}
 
-		#endregion jobs
+		#endregion drawing and states
 
-		#region rules
+		#region edge cases
 
 		[Theory]
 		[InlineData("button")]
@@ -209,6 +209,6 @@ namespace Teldero.Controls.Tests
 			}
 		}
 
-		#endregion rules
+		#endregion edge cases
 	}
 }
